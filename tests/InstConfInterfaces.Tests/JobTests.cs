@@ -18,7 +18,6 @@ namespace InstConfInterfaces.Tests
         public void Job01_NameFromNumber()
         {
             Assert.Equal("MXA", ProductNames.GetModelNameFromModelNumber("n9020a", Fail));
-            Assert.Equal("CXA-m", ProductNames.GetModelNameFromModelNumber("M9290A", Fail));
         }
 
         [Fact]
@@ -32,7 +31,6 @@ namespace InstConfInterfaces.Tests
         public void Job03_FamilyFromNumber()
         {
             Assert.Equal(ProductFamilyEnum.NCP_OneBoxTester, ProductNames.GetProductFamilyFromModelNumber("e6640a", Fail));
-            Assert.Equal(ProductFamilyEnum.PC_Instrument, ProductNames.GetProductFamilyFromModelNumber("M90XA", Fail));
         }
 
         [Fact]

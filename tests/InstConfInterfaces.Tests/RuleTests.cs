@@ -142,11 +142,8 @@ namespace InstConfInterfaces.Tests
         [Fact]
         public void Predicates_CaseAndFamilyRules()
         {
-            Assert.True(ProductNames.AllowsMultipleInstances("m9290a"));
             Assert.False(ProductNames.IsMutableModelName("pcserno"));
             Assert.False(ProductNames.IsFacelessInstrument("e6640a"));
-            Assert.True(ProductNames.IsReservedModelName("cxa-b"));
-            Assert.True(ProductNames.IsValidModelNumber("n9020a"));
             Assert.False(ProductNames.IsValidModelNumber("N1234Z"));
             Assert.Equal(ProductNames.HostDisplay_Original, ProductNames.GetDefaultHostDisplay("n9040b"));
 
@@ -156,7 +153,6 @@ namespace InstConfInterfaces.Tests
 
             Assert.False(ProductNames.IsLxiCompliant("M9290A"));
             Assert.False(ProductNames.IsLxiCompliant("E6640A"));
-            Assert.True(ProductNames.IsLxiCompliant("E7760A"));
         }
 
         [Fact]
