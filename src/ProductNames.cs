@@ -823,15 +823,13 @@ namespace Keysight.SA.InstConfInterfaces
 
             modelNum = modelNum.ToUpperInvariant();
 
-            // The unknown-number callback receives only the bare model number here, not a
-            // formatted message as in the sibling methods.
             string description = GetProductFamilyShortDescription(ProductFamilyEnum.SignalAnalyzer, onUnknownModelNum);
 
             ProductDefinitionEntry entry = FindProductDefinition(modelNum);
             if (entry != null)
                 description = entry.Description;
             else
-                onUnknownModelNum(modelNum);
+                onUnknownModelNum(string.Format("Unknown model number '{0}', using '{1}'; please update ProductNames static constructor", modelNum, description));
 
             return description;
         }

@@ -90,7 +90,7 @@ namespace InstConfInterfaces.Tests
             Assert.Equal("Signal Analyzer", ProductNames.GetProductFamilyShortDescription(UndefinedFamily, messages.Add));
             Assert.Equal("Signal Analyzer", ProductNames.GetProductFamilyDescriptionFromModelNumber("n1234z", messages.Add));
             Assert.Equal(2, messages.Count);
-            Assert.Equal("N1234Z", messages[1]);
+            Assert.Equal("Unknown model number 'N1234Z', using 'Signal Analyzer'; please update ProductNames static constructor", messages[1]);
 
             Assert.Equal("Noise Figure Analyzer", ProductNames.GetProductFamilyDescription(ProductFamilyEnum.NoiseFigureAnalyzer, Fail));
             ProductNames.AddEntry("ZJ0004A", "Bench NFA", "Bench Noise Meter", "NoiseFigureAnalyzer");
