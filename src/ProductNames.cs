@@ -1123,10 +1123,12 @@ namespace Keysight.SA.InstConfInterfaces
                 }
             }
 
-            // Without a usable family, the description is scanned for the first family description
-            // it contains, in enum value order. This throws when desc is null.
+            // Without a usable family, the description is scanned for the longest family
+            // description it contains, so "Radio Test Set" is not taken for "Test Set"; of equal
+            // lengths the first in enum value order wins. This throws when desc is null.
             if (!foundProductFamily)
             {
+                int matchedLength = -1;
                 foreach (ProductFamilyEnum prodFam in Enum.GetValues(typeof(ProductFamilyEnum)))
                 {
                     // GetProductFamilyDescription may return a manual entry's description rather
@@ -1134,12 +1136,11 @@ namespace Keysight.SA.InstConfInterfaces
                     // descriptions are classified.
                     string description = GetProductFamilyDescription(prodFam, AddEntryUnknownFamily);
 
-                    if (desc.Contains(description))
+                    if (desc.Contains(description) && description.Length > matchedLength)
                     {
                         productFamily = prodFam;
                         foundProductFamily = true;
-
-                        break;
+                        matchedLength = description.Length;
                     }
                 }
             }

@@ -88,16 +88,20 @@ namespace InstConfInterfaces.Tests
         public void Job09_AddEntry()
         {
             ProductNames.AddEntry("zj0009a", "Bench Receiver", "Bench EMI Receiver");
+            ProductNames.AddEntry("ZJ0019A", "Bench Radio", "Bench Radio Test Set");
             try
             {
                 Assert.Equal("Bench Receiver", ProductNames.GetModelNameFromModelNumber("ZJ0009A", Fail));
                 Assert.Equal("ZJ0009A", ProductNames.GetModelNumberFromModelName("Bench Receiver", Fail));
                 Assert.Equal(ProductFamilyEnum.EMI_Receiver, ProductNames.GetProductFamilyFromModelNumber("ZJ0009A", Fail));
                 Assert.Equal("Bench EMI Receiver", ProductNames.GetProductFamilyDescriptionFromModelNumber("ZJ0009A", Fail));
+                // "Radio Test Set" also holds the one-box testers' "Test Set"; the fuller match wins.
+                Assert.Equal(ProductFamilyEnum.RadioTestInst, ProductNames.GetProductFamilyFromModelNumber("ZJ0019A", Fail));
             }
             finally
             {
                 ProductNames.AddEntry("ZJ0009A", "Bench Receiver", "EMI Receiver", "EMI_Receiver");
+                ProductNames.AddEntry("ZJ0019A", "Bench Radio", "Radio Test Set", "RadioTestInst");
             }
         }
 
