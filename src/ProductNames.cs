@@ -11,7 +11,7 @@ namespace Keysight.SA.InstConfInterfaces
     {
         public delegate void OnUnknownValueDelegate(string unknownMsg);
 
-        #region Nested class TextProductDefinitionEntry
+        #region Nested class ProductDefinitionEntry
 
         private class ProductDefinitionEntry : IComparable<ProductDefinitionEntry>
         {
@@ -72,7 +72,7 @@ namespace Keysight.SA.InstConfInterfaces
             public string DefaultHostDisplay => _defaultHostDisplay;
 
 
-            #region IComparable<TextProductDefinitionEntry> Members
+            #region IComparable<ProductDefinitionEntry> Members
 
             public int CompareTo(ProductDefinitionEntry other)
             {
@@ -161,7 +161,7 @@ namespace Keysight.SA.InstConfInterfaces
 
         #endregion
 
-        #region Nested class LocalizedCompanyName
+        #region Nested class LocalizedNameInfo
 
         /// <summary>
         /// Both comparisons delegate to the key, so ordering ignores the localized text itself.
@@ -721,8 +721,6 @@ namespace Keysight.SA.InstConfInterfaces
         public static string GetProductFamilyDescription(ProductFamilyEnum prodFamily,
             OnUnknownValueDelegate onUnknownProductFamily)
         {
-            #region Implementation change
-
             // The short description is used only when no manual entry of this family exists.
             // Otherwise the first manual entry in number order supplies the description.
             string description = GetProductFamilyShortDescription(prodFamily, onUnknownProductFamily);
@@ -739,8 +737,6 @@ namespace Keysight.SA.InstConfInterfaces
             }
 
             return description;
-
-            #endregion Implementation change
         }
 
         public static string GetProductFamilyShortDescription(ProductFamilyEnum prodFamily,
