@@ -76,7 +76,7 @@ namespace Keysight.SA.InstConfInterfaces
 
             public int CompareTo(ProductDefinitionEntry other)
             {
-                // Ordinal order depends on the current culture's string comparison, not on
+                // The order depends on the current culture's string comparison, not on
                 // invariant rules.
                 return Number.CompareTo(other.Number);
             }
@@ -868,8 +868,6 @@ namespace Keysight.SA.InstConfInterfaces
                 case ProductFamilyEnum.BSE_OneBoxTester:
                 case ProductFamilyEnum.NoiseFigureAnalyzer:
                 case ProductFamilyEnum.HandheldXApp:
-                    // The @ prefix makes no difference here because the literal contains no escape
-                    // sequences.
                     return @"Genova";
 
                 case ProductFamilyEnum.ModularTRX:
